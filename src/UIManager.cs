@@ -105,8 +105,8 @@ public class UIManager : MonoBehaviour
     {
         ActivityCompletePanel.SetActive(true);
         ActivityCompleteCashTxt.text = "$" + Cash;
-        // The balance is set to the reward itself rather than having the reward added to it.
-        saveManager.Cash = Cash;
+        // The reward is added to the saved balance.
+        saveManager.Cash += Cash;
     }
     public void Drive(bool isDrive)
     {
@@ -176,7 +176,7 @@ public class UIManager : MonoBehaviour
 
     public void Restart()
     {
-
+        SceneLoad(SceneManager.GetActiveScene().name);
     }
 
     IEnumerator LoadingScene(string scene)

@@ -1,0 +1,8 @@
+/// <summary>
+/// The index of a cutscene in TimelineManager.Custscens.
+/// </summary>
+public enum Cutscene
+{
+    Intro,
+    Ending
+}
