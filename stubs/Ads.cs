@@ -1,6 +1,6 @@
 // Stand-ins for the ad SDKs that the scripts call (Chartboost, ironSource, the AdMob script and the
 // Facebook Audience Network sample scripts). There is no network and no ad: each call logs what the
-// SDK would load or show and keeps it, so a run shows what the game asked for.
+// SDK would load or show, and the ad objects keep what is up, so a run shows what the game asked for.
 using UnityEngine;
 
 namespace ChartboostSDK
@@ -15,11 +15,8 @@ namespace ChartboostSDK
 
     public static class Chartboost
     {
-        public static CBLocation cachedInterstitial { get; private set; }
-
         public static void cacheInterstitial(CBLocation location)
         {
-            cachedInterstitial = location;
             Debug.Log("Chartboost: cache interstitial at " + location);
         }
     }
@@ -28,20 +25,9 @@ namespace ChartboostSDK
 public class IronSource
 {
     public static IronSource Agent { get; } = new IronSource();
-    public string appKey { get; private set; }
-    public bool interstitialLoaded { get; private set; }
 
-    public void init(string appKey)
-    {
-        this.appKey = appKey;
-        Debug.Log("ironSource: init " + appKey);
-    }
-
-    public void loadInterstitial()
-    {
-        interstitialLoaded = true;
-        Debug.Log("ironSource: load interstitial");
-    }
+    public void init(string appKey) => Debug.Log("ironSource: init " + appKey);
+    public void loadInterstitial() => Debug.Log("ironSource: load interstitial");
 }
 
 public class AdmobScript : MonoBehaviour
