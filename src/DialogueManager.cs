@@ -55,6 +55,7 @@ public class DialogueManager : MonoBehaviour
         // Actor is optional; when it is missing, the previous dialogue's animator stays in use.
         if (dialogue.Actor)
             m_Animator = dialogue.Actor;
+        singleAction = dialogue.singleAction;
         Dialoging(true);
         nameText.text = dialogue.name;
         sentences.Clear();
@@ -75,7 +76,6 @@ public class DialogueManager : MonoBehaviour
             events.Enqueue(Event);
         }
 
-        singleAction = dialogue.singleAction;
         DisplayNextSentence(false);
     }
 

@@ -98,7 +98,7 @@ public class OrbitCamera : PivotBasedRigCamera
         // Rotate the rig (the root object) around Y axis only:
         m_TransformTargetRot = Quaternion.Euler(xRotationAnglePivot, m_LookAngle, 0f);
 
-        m_Cam.transform.localRotation = Quaternion.Slerp(m_Cam.transform.localRotation, Quaternion.Euler(xRotationAngleCam, 0, 0),Time.deltaTime* m_MoveSpeed+10);
+        m_Cam.transform.localRotation = Quaternion.Slerp(m_Cam.transform.localRotation, Quaternion.Euler(xRotationAngleCam, 0, 0),Time.deltaTime* (m_MoveSpeed+10));
 
             if (focus && focusTarget != null)
             {

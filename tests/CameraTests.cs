@@ -44,6 +44,11 @@ public class CameraTests : GameTest
         }
         Assert.Equal(80, rig.transform.eulerAngles.y, 2);
         Assert.Equal(35, rig.pivot.localEulerAngles.x, 2);
+
+        // Releasing the button stops the turn.
+        Input.SetMouseButton(2, false);
+        Engine.Run(1);
+        Assert.Equal(80, rig.transform.eulerAngles.y, 2);
     }
 
     [Fact]

@@ -60,7 +60,7 @@ namespace FENRARA
 		{
 			cam = GetComponentInChildren<Camera>();
 			mTransform = transform;
-			target = target.transform;
+			this.target = target.transform;
 
 			if (Application.platform == RuntimePlatform.IPhonePlayer ||Application.platform == RuntimePlatform.Android)
 			{
@@ -79,7 +79,7 @@ namespace FENRARA
 
 			float speed = values.moveSpeed;
 			Vector3 targetPos = Vector3.Lerp(mTransform.position, target.position
-				, speed * Time.fixedDeltaTime);
+				, speed * Time.deltaTime);
 
 			mTransform.position = targetPos;
 			// The camera's own rotation is reset every frame, so only the root yaw and the pivot
@@ -188,6 +188,11 @@ namespace FENRARA
                 {
                     mouseX = Input.GetAxis("Mouse X");
                     mouseY = Input.GetAxis("Mouse Y");
+                }
+                else
+                {
+                    mouseX = 0;
+                    mouseY = 0;
                 }
             }
 
