@@ -100,7 +100,7 @@ public class DialogueManager : MonoBehaviour
             return;
         // Stops the previous typing and animation so two sentences never interleave.
         StopAllCoroutines();
-        var sentence = sentences.Dequeue().ToString();
+        var sentence = sentences.Dequeue();
         StartCoroutine(TypeSentence(sentence));
         if (m_Animator == null)
             return;

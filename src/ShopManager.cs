@@ -102,11 +102,11 @@ public class ShopManager : MonoBehaviour
 
         // The ownership key is the category name with the index appended, e.g. "Sword" and 2 give
         // "Sword2"; a missing key reads as 0, which means not owned.
-        if (PlayerPrefs.GetInt(_weapons[CurrentWeaponsType].name.ToString() + i.ToString()) == 1)
+        if (PlayerPrefs.GetInt(_weapons[CurrentWeaponsType].name + i.ToString()) == 1)
         {
             Currentweapon = i;
         }
-        else if (PlayerPrefs.GetInt(_weapons[CurrentWeaponsType].name.ToString() + i.ToString()) == 0)
+        else if (PlayerPrefs.GetInt(_weapons[CurrentWeaponsType].name + i.ToString()) == 0)
         {
 
             // Selecting an unowned weapon falls back to index 0, so Select never stores a weapon
@@ -129,7 +129,7 @@ public class ShopManager : MonoBehaviour
 
     private void CheckLockState(int i)
     {
-        if (PlayerPrefs.GetInt(_weapons[CurrentWeaponsType].name.ToString() + i.ToString()) == 1)
+        if (PlayerPrefs.GetInt(_weapons[CurrentWeaponsType].name + i.ToString()) == 1)
         {
             if (CurrentWeaponsType == 0)
             {
@@ -151,7 +151,7 @@ public class ShopManager : MonoBehaviour
         {
             for (int j = 0; j < _weapons[i]._single_weapon.Length; j++)
             {
-                if (PlayerPrefs.GetInt(_weapons[i].name.ToString() + j.ToString()) == 0)
+                if (PlayerPrefs.GetInt(_weapons[i].name + j.ToString()) == 0)
                 {
                     if (i == 0)
                     {
@@ -249,7 +249,7 @@ public class ShopManager : MonoBehaviour
         // SaveManager.Init then reloads the new balance from the "Cash" key.
         if (SaveManager.Instance.HaveCash(WeaponPrice))
         {
-            PlayerPrefs.SetInt(_weapons[CurrentWeaponsType].name.ToString() + WeaponTobuy.ToString(), 1);
+            PlayerPrefs.SetInt(_weapons[CurrentWeaponsType].name + WeaponTobuy.ToString(), 1);
             CheckLockState(WeaponTobuy);
 
             PlayerPrefs.SetInt("Cash", SaveManager.Instance.Cash - WeaponPrice);
@@ -271,7 +271,7 @@ public class ShopManager : MonoBehaviour
 
     public void ButtonCheck(int i)
     {
-        if (PlayerPrefs.GetInt(_weapons[CurrentWeaponsType].name.ToString() + i.ToString()) == 0)
+        if (PlayerPrefs.GetInt(_weapons[CurrentWeaponsType].name + i.ToString()) == 0)
         {
             SelectButton.gameObject.SetActive(false);
             BuyButton.gameObject.SetActive(true);
