@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UnityObject = UnityEngine.Object;
 
 public class PuzzleManager : MonoBehaviour
 {
