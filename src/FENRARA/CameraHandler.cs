@@ -30,7 +30,7 @@ namespace FENRARA
 		Camera cam;
 
 		bool Mobile;
-		static CameraHandler _insntace;
+		static CameraHandler _instance;
 		/// <summary>
 		/// Finds the first CameraHandler in the scene on first use and caches it; with none, it
 		/// logs an error and returns null.
@@ -39,15 +39,15 @@ namespace FENRARA
         {
             get
             {
-				if(_insntace == null)
+				if(_instance == null)
                 {
-					_insntace = FindObjectOfType<CameraHandler>();
+					_instance = FindObjectOfType<CameraHandler>();
                 }
-				if(_insntace == null)
+				if(_instance == null)
                 {
 					Debug.LogError("There is no camera handler in the scene");
                 }
-				return _insntace;
+				return _instance;
             }
         }
 		private void Start()
